@@ -87,6 +87,13 @@ namespace iBTProfile
         EiBtSdkError iBTProfileMapUpdateInbox();
     }
 
+    /// <summary>
+    /// The whole SDK surface that iBtAudioSdk implements: the HFP and MAP sides together.
+    /// </summary>
+    public interface IiBtAudioSdk : IAudioSdkHfp, IAudioSdkMap
+    {
+    }
+
     #endregion //IBTPROCODE
 
 

@@ -108,12 +108,12 @@ namespace iBTProfile
             TraceEvent(EiBtTraceType.IBT_TRACE_ENTRY, string.Empty, Category, FunctionName, FilePath, LineNumber);
         }
 
-        public void Event(string Message, string Category, [CallerMemberName] string FunctionName = "", [CallerFilePath] String FilePath = "", [CallerLineNumber] int LineNumber = 0)
+        public void Event(string Message, string Category = null, [CallerMemberName] string FunctionName = "", [CallerFilePath] String FilePath = "", [CallerLineNumber] int LineNumber = 0)
         {
             TraceEvent(EiBtTraceType.IBT_TRACE_EVENT, Message, Category , FunctionName, FilePath, LineNumber);
         }
 
-        public void Exit(string Message, string Category, [CallerMemberName] string FunctionName = "",  [CallerFilePath] String FilePath = "", [CallerLineNumber] int LineNumber = 0)
+        public void Exit(string Message = "", string Category = null, [CallerMemberName] string FunctionName = "",  [CallerFilePath] String FilePath = "", [CallerLineNumber] int LineNumber = 0)
         {
             TraceEvent(EiBtTraceType.IBT_TRACE_EXIT, Message, Category, FunctionName, FilePath, LineNumber);
         }

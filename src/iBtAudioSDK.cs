@@ -69,6 +69,7 @@ namespace iBTProfile
                            "Quit",
                            "Init",
                            "Uninit",
+                           "No Minor",
                            "Test",
                            "None",
 			};
@@ -86,10 +87,11 @@ namespace iBTProfile
             DebugTrace.Entry(TRACE_SDK);
 #endif
             Strings = new Dictionary<EiBtAudioSdkCommands, string>();
-            for (int i = 0; i < IBT_PROFILE_STR.Length; i++)
+            for (int i = 0; i < IBT_PROFILE_STR.Length - 1; i++)
             {
                 Strings.Add((EiBtAudioSdkCommands)i, IBT_PROFILE_STR[i]);
             }
+            Strings.Add(EiBtAudioSdkCommands.NONE, IBT_PROFILE_STR[IBT_PROFILE_STR.Length - 1]);
 #if (DEBUG||DEBUG_SLOW)
             DebugTrace.Exit();
 #endif

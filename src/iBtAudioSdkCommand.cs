@@ -6,8 +6,6 @@ using System.Linq;
 
 namespace iBTProfile
 {
-    using DebugTrace = iBtAudioSdk.DebugTrace;
-
     /// <summary>
     /// Base class for all commands sent from GUI to iBTSDK
     /// </summary>
@@ -121,7 +119,7 @@ namespace iBTProfile
             DebugTrace.Entry(TRACE_SDK_CMD_ERR);
             // Any code other than success counts as failure; the return value is true on success,
             // the inverse of IsCommandErrored.
-            if (result != EiBtSdkError.IBT_SDK_ERR_SUCCESS)
+            if (result != EiBtSdkError.IBT_SDK_ERR_NONE)
             {
                 DebugTrace.Event(GetType().Name+ " failed, Err= " +m_lastSdkErr, TRACE_SDK_CMD_ERR);
                 m_cmdErr = true;
@@ -171,6 +169,14 @@ namespace iBTProfile
         protected static string TRACE_SDK_CMD_ERR_SDP = "iBtAudioSdkCommand::Sdp";
 
         protected static uint SDK_CMD_TIMEOUT = 30;
+
+        /// <summary>
+        /// The SDK's trace, under the name that every command class traces through
+        /// </summary>
+        protected static iBTAudioTrace DebugTrace
+        {
+            get { return iBtAudioSdk.DebugTrace; }
+        }
     }
 
     /// <summary>
