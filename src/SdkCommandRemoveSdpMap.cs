@@ -24,7 +24,7 @@ namespace iBTProfile
         public override bool SendCommand()
         {
             DebugTrace.Entry(TRACE_SDK_CMD_ERR_SDP);
-            EiBtSdkError returnStatus = iBtAudioSdkImports.iBTProfileRemoveHfpSdpRecord();
+            EiBtSdkError returnStatus = iBtAudioSdkImports.iBTProfileRemoveMapSdpRecord();
             DebugTrace.Exit(TRACE_SDK_CMD_ERR_SDP, "Result = " + returnStatus);
 
             return HandleResponse(returnStatus);

@@ -8,7 +8,8 @@ using Xunit;
 namespace iBTProfile.Tests
 {
     /// <summary>
-    /// The jobs that need no native SDK: command names, command objects, MAP defaults and trace.
+    /// The jobs that need no native SDK: version, command names, command objects, MAP defaults and
+    /// trace.
     /// </summary>
     public class LibraryTests
     {
@@ -22,6 +23,15 @@ namespace iBTProfile.Tests
             Assert.Equal("No Minor", iBtAudioSdk.Strings[EiBtAudioSdkCommands.IBT_SDK_NO_MINOR]);
             Assert.Equal("Test", iBtAudioSdk.Strings[EiBtAudioSdkCommands.IBT_SDK_TEST]);
             Assert.Equal("None", iBtAudioSdk.Strings[EiBtAudioSdkCommands.NONE]);
+        }
+
+        [Fact]
+        public void VersionIsTheLibraryApiVersion()
+        {
+            iBtAudioSdk sdk = new iBtAudioSdk();
+
+            Assert.Equal(iBtAudioSdk.API_VERSION, sdk.iBTProfileVersion(7));
+            Assert.Equal(EiBtSdkError.IBT_SDK_ERR_NONE, sdk.LastError);
         }
 
         [Fact]
