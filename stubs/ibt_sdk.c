@@ -1,9 +1,9 @@
 /*
  * Stand-in for the native Bluetooth SDK (iBT_C++_SDK.dll) that src/iBtAudioSdkImports.cs loads:
- * start and stop, the paired devices and their profiles, reservations and the SDP records. It
- * drives no radio: the devices come from the text file that IBT_STUB_DATA names (see
- * stubs/sample.txt for how it reads), and events reach the caller's callback at once, on the
- * calling thread.
+ * start and stop, the paired devices and their profiles, reservations and the SDP records; the
+ * profiles' commands are in ibt_hfp.c and ibt_map.c. It drives no radio: the devices and the
+ * phone's data come from the text file that IBT_STUB_DATA names (see stubs/sample.txt for how it
+ * reads), and events reach the caller's callback at once, on the calling thread.
  */
 #include <inttypes.h>
 #include <stdio.h>
@@ -34,6 +34,16 @@ static void load_device(const char *line)
     g.device_count++;
 }
 
+static void load_entry(const char *line)
+{
+    stub_entry *e = &g.phonebook[g.phonebook_count];
+
+    if (g.phonebook_count < MAX_PHONEBOOK && sscanf(line, "%" SCNu32 " %32s", &e->index, e->number) == 2)
+    {
+        g.phonebook_count++;
+    }
+}
+
 static void load(const char *path)
 {
     FILE *f = path != NULL ? fopen(path, "r") : NULL;
@@ -54,6 +64,14 @@ static void load(const char *path)
         if (strcmp(kind, "device") == 0)
         {
             load_device(line + rest);
+        }
+        else if (strcmp(kind, "phonebook") == 0)
+        {
+            load_entry(line + rest);
+        }
+        else if (strcmp(kind, "ringing") == 0)
+        {
+            sscanf(line + rest, "%32s", g.ringing);
         }
     }
     fclose(f);
@@ -81,6 +99,36 @@ static int find_profile(const stub_device *d, uint32_t type)
         }
     }
     return -1;
+}
+
+stub_device *reserved_device(uint32_t type)
+{
+    for (int i = 0; i < g.device_count; i++)
+    {
+        int p = find_profile(&g.devices[i], type);
+        if (p >= 0 && g.devices[i].reserved[p] > 0)
+        {
+            return &g.devices[i];
+        }
+    }
+    return NULL;
+}
+
+int32_t send_prf_event(const stub_device *device, uint32_t profile, int32_t code, const char *text)
+{
+    ibt_event e = { 0 };
+
+    e.prfEvt.devUid = device->info.address;
+    e.prfEvt.prfInstId = profile;
+    e.prfEvt.evtCode = code;
+    if (text != NULL)
+    {
+        e.prfEvt.dataType = MAP_MCE_STRING;
+        e.prfEvt.data.size = (uint32_t)strlen(text);
+        e.prfEvt.data.data = text;
+    }
+    g.callback(EVENT_PRFINST, e);
+    return ERR_NONE;
 }
 
 int32_t iBTProfileInitialize(ibt_callback callback, uint32_t timeout)
@@ -164,10 +212,10 @@ int32_t iBTProfileGetDeviceProfileList(uint64_t address, ibt_prf_inst **list, ui
     return ERR_NONE;
 }
 
-/* Finds the reservation count of a device's profile, or says why there is none. */
-static int32_t reservation(uint64_t address, uint32_t type, int **count)
+/* Finds the device and the reservation count of its profile, or says why there is none. */
+static int32_t reservation(uint64_t address, uint32_t type, stub_device **device, int **count)
 {
-    stub_device *d = find_device(address);
+    stub_device *d = *device = find_device(address);
     int i;
 
     if (g.callback == NULL)
@@ -188,8 +236,9 @@ static int32_t reservation(uint64_t address, uint32_t type, int **count)
 
 int32_t iBTProfileReserveProfile(uint64_t address, uint32_t type)
 {
+    stub_device *d;
     int *count;
-    int32_t err = reservation(address, type, &count);
+    int32_t err = reservation(address, type, &d, &count);
 
     if (err == ERR_NONE)
     {
@@ -200,8 +249,9 @@ int32_t iBTProfileReserveProfile(uint64_t address, uint32_t type)
 
 int32_t iBTProfileReleaseProfile(uint64_t address, uint32_t type)
 {
+    stub_device *d;
     int *count;
-    int32_t err = reservation(address, type, &count);
+    int32_t err = reservation(address, type, &d, &count);
 
     if (err != ERR_NONE)
     {
@@ -214,6 +264,7 @@ int32_t iBTProfileReleaseProfile(uint64_t address, uint32_t type)
     if (--*count == 0)
     {
         ibt_event e = { 0 };
+        hfp_released(d, type);
         e.prfRel.devUid = address;
         e.prfRel.prfInst = type;
         g.callback(EVENT_PRFINSTREL, e);

@@ -92,8 +92,23 @@ typedef struct
     const uint32_t *prf;
 } ibt_prf_list;
 
+/* iBTSdkCLCCResult */
+typedef struct
+{
+    uint8_t id;
+    uint8_t dir;
+    uint8_t status;
+    uint8_t mode;
+    uint8_t mprty;
+    const char *number;
+    uint8_t type;
+} ibt_clcc;
+
 #define MAX_DEVICES 16
 #define MAX_PROFILES 16
+#define MAX_PHONEBOOK 32
+#define MAX_CALLS 7
+#define MAX_NUMBER 33
 
 typedef struct
 {
@@ -103,6 +118,23 @@ typedef struct
     int profile_count;
 } stub_device;
 
+typedef struct
+{
+    uint32_t index;
+    char number[MAX_NUMBER];
+} stub_entry;
+
+/* A call of the phone's call list; id 0 marks a free place. */
+typedef struct
+{
+    uint8_t id;
+    uint8_t dir;
+    uint8_t status;
+    uint8_t mprty;
+    uint8_t type;
+    char number[MAX_NUMBER];
+} stub_call;
+
 /* Everything the stand-in knows; empty until a start, and emptied again at the stop. */
 typedef struct
 {
@@ -111,8 +143,24 @@ typedef struct
     int device_count;
     int hfp_record;
     int map_record;
+    stub_entry phonebook[MAX_PHONEBOOK];
+    int phonebook_count;
+    char ringing[MAX_NUMBER];
+    stub_device *hfp;
+    stub_call calls[MAX_CALLS];
+    char last_dialled[MAX_NUMBER];
+    int audio_channel;
 } stub_state;
 
 extern stub_state g;
+
+/* The device on which the profile is reserved, or NULL. */
+stub_device *reserved_device(uint32_t type);
+
+/* Sends an EVENT_PRFINST for an accepted command, with text as MAP_MCE_STRING data unless NULL. */
+int32_t send_prf_event(const stub_device *device, uint32_t profile, int32_t code, const char *text);
+
+/* The last release of a profile on a device ends that profile's connection there. */
+void hfp_released(const stub_device *device, uint32_t type);
 
 #endif
