@@ -40,11 +40,7 @@ enum
 
 static int32_t ready(void)
 {
-    if (g.callback == NULL)
-    {
-        return ERR_SDK_NOT_RDY;
-    }
-    return g.hfp != NULL ? ERR_NONE : ERR_DEV_NOT_RDY;
+    return connected(g.hfp);
 }
 
 static int32_t accepted(int32_t code)
@@ -150,21 +146,12 @@ static int32_t dial(const char *number, int32_t code)
 
 int32_t iBTProfileHfpConnect(void)
 {
-    stub_device *d = reserved_device(HFP_AUDIO_GATEWAY_PRFTYPE);
+    int32_t err = connect_profile(&g.hfp, HFP_AUDIO_GATEWAY_PRFTYPE);
 
-    if (g.callback == NULL)
+    if (err != ERR_NONE)
     {
-        return ERR_SDK_NOT_RDY;
+        return err;
     }
-    if (g.hfp != NULL)
-    {
-        return ERR_INVALID_PRF_COMMAND;
-    }
-    if (d == NULL)
-    {
-        return ERR_PRF_NOT_RESERVED;
-    }
-    g.hfp = d;
     if (g.ringing[0] != '\0')
     {
         new_call(1, INCOMING, g.ringing);

@@ -73,6 +73,10 @@ static void load(const char *path)
         {
             sscanf(line + rest, "%32s", g.ringing);
         }
+        else if (strcmp(kind, "message") == 0)
+        {
+            map_load_message(line + rest);
+        }
     }
     fclose(f);
 }
@@ -101,17 +105,35 @@ static int find_profile(const stub_device *d, uint32_t type)
     return -1;
 }
 
-stub_device *reserved_device(uint32_t type)
+int32_t connect_profile(stub_device **connection, uint32_t type)
 {
+    if (g.callback == NULL)
+    {
+        return ERR_SDK_NOT_RDY;
+    }
+    if (*connection != NULL)
+    {
+        return ERR_INVALID_PRF_COMMAND;
+    }
     for (int i = 0; i < g.device_count; i++)
     {
         int p = find_profile(&g.devices[i], type);
         if (p >= 0 && g.devices[i].reserved[p] > 0)
         {
-            return &g.devices[i];
+            *connection = &g.devices[i];
+            return ERR_NONE;
         }
     }
-    return NULL;
+    return ERR_PRF_NOT_RESERVED;
+}
+
+int32_t connected(const stub_device *connection)
+{
+    if (g.callback == NULL)
+    {
+        return ERR_SDK_NOT_RDY;
+    }
+    return connection != NULL ? ERR_NONE : ERR_DEV_NOT_RDY;
 }
 
 int32_t send_prf_event(const stub_device *device, uint32_t profile, int32_t code, const char *text)
@@ -265,6 +287,7 @@ int32_t iBTProfileReleaseProfile(uint64_t address, uint32_t type)
     {
         ibt_event e = { 0 };
         hfp_released(d, type);
+        map_released(d, type);
         e.prfRel.devUid = address;
         e.prfRel.prfInst = type;
         g.callback(EVENT_PRFINSTREL, e);

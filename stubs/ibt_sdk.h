@@ -109,6 +109,9 @@ typedef struct
 #define MAX_PHONEBOOK 32
 #define MAX_CALLS 7
 #define MAX_NUMBER 33
+#define MAX_MESSAGES 64
+#define MAX_HANDLE 17
+#define MAX_TEXT 256
 
 typedef struct
 {
@@ -135,6 +138,15 @@ typedef struct
     char number[MAX_NUMBER];
 } stub_call;
 
+/* A message of the phone's message server; an empty handle marks a free place. */
+typedef struct
+{
+    char handle[MAX_HANDLE];
+    int folder;
+    int read;
+    char text[MAX_TEXT];
+} stub_message;
+
 /* Everything the stand-in knows; empty until a start, and emptied again at the stop. */
 typedef struct
 {
@@ -150,17 +162,28 @@ typedef struct
     stub_call calls[MAX_CALLS];
     char last_dialled[MAX_NUMBER];
     int audio_channel;
+    stub_message messages[MAX_MESSAGES];
+    int message_count;
+    stub_device *map;
+    int folder;
 } stub_state;
 
 extern stub_state g;
 
-/* The device on which the profile is reserved, or NULL. */
-stub_device *reserved_device(uint32_t type);
+/* Connects a profile on the device where it is reserved, or says why it can't. */
+int32_t connect_profile(stub_device **connection, uint32_t type);
+
+/* Whether a profile's commands can run: the SDK started and the profile connected. */
+int32_t connected(const stub_device *connection);
 
 /* Sends an EVENT_PRFINST for an accepted command, with text as MAP_MCE_STRING data unless NULL. */
 int32_t send_prf_event(const stub_device *device, uint32_t profile, int32_t code, const char *text);
 
+/* Reads a message line of the data file: handle, folder, read or unread, text. */
+void map_load_message(const char *line);
+
 /* The last release of a profile on a device ends that profile's connection there. */
 void hfp_released(const stub_device *device, uint32_t type);
+void map_released(const stub_device *device, uint32_t type);
 
 #endif
