@@ -83,7 +83,10 @@ static void move_calls(int from, int to)
             {
                 g.calls[i].id = 0;
             }
-            g.calls[i].status = (uint8_t)to;
+            else
+            {
+                g.calls[i].status = (uint8_t)to;
+            }
         }
     }
 }

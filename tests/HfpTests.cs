@@ -72,24 +72,15 @@ namespace iBTProfile.Tests
             Assert.Equal(EiBtSdkError.IBT_SDK_ERR_NONE, s.Sdk.iBTProfileHfpDial("+15550123"));
             Assert.Equal(EiBtSdkError.IBT_SDK_ERR_NONE, s.Sdk.iBTProfileHfpDial("5550456"));
             Assert.Equal("1:+15550199:4:0 2:+15550123:1:0 3:5550456:0:0", Calls());
+            List<iBTSdkCLCCResult> calls = s.Sdk.iBTProfileHfpQueryListCurrentCalls();
+            Assert.Equal(new byte[] { 1, 0, 0 }, calls.Select(c => c.dir));
+            Assert.Equal(new byte[] { 0, 0, 0 }, calls.Select(c => c.mode));
+            Assert.Equal(new byte[] { 145, 145, 129 }, calls.Select(c => c.type));
             Assert.Equal(EiBtSdkError.IBT_SDK_ERR_NONE, s.Sdk.iBTProfileHfpRedial());
             Assert.Equal(EiBtSdkError.IBT_SDK_ERR_NONE, s.Sdk.iBTProfileHfpMemoryDial(2));
             Assert.Equal("1:+15550199:4:0 2:+15550123:1:0 3:5550456:1:0 4:5550456:1:0 5:5550142:0:0", Calls());
             Assert.Equal(EiBtSdkError.IBT_SDK_ERR_BAD_PARM, s.Sdk.iBTProfileHfpMemoryDial(9));
             Assert.Equal(EiBtSdkError.IBT_SDK_ERR_BAD_PARM, s.Sdk.iBTProfileHfpDial(""));
-        }
-
-        [Fact]
-        public void CallListGivesEachCallsDirectionModeAndNumberType()
-        {
-            Connect();
-            s.Sdk.iBTProfileHfpDial("5550123");
-
-            List<iBTSdkCLCCResult> calls = s.Sdk.iBTProfileHfpQueryListCurrentCalls();
-
-            Assert.Equal(new byte[] { 1, 0 }, calls.Select(c => c.dir));
-            Assert.Equal(new byte[] { 0, 0 }, calls.Select(c => c.mode));
-            Assert.Equal(new byte[] { 145, 129 }, calls.Select(c => c.type));
         }
 
         [Fact]
