@@ -228,7 +228,7 @@ int32_t iBTProfileGetDeviceProfileList(uint64_t address, ibt_prf_inst **list, ui
     {
         found[i].address = address;
         found[i].type = d->profiles[i];
-        found[i].reserved = 0;
+        found[i].reserved = d->reserved[i];
     }
     *count = (uint32_t)d->profile_count;
     return ERR_NONE;

@@ -60,12 +60,16 @@ namespace iBTProfile.Tests
         {
             using StandIn s = new StandIn();
             s.Start();
+            s.Sdk.iBTProfileReserveProfile(StandIn.Phone, EiBtProfileType.HFP_AUDIO_GATEWAY_PRFTYPE);
 
             List<iBTSdkPrfInstData> profiles = s.Sdk.iBTProfileGetDeviceProfileList(StandIn.Phone);
 
             Assert.Equal(new[] { EiBtProfileType.HFP_AUDIO_GATEWAY_PRFTYPE, EiBtProfileType.MAP_MESSAGE_ACCESS_SERVER, EiBtProfileType.A2DP_AUDIO_SOURCE_PRFTYPE },
                 profiles.Select(p => p.type));
             Assert.All(profiles, p => Assert.Equal(StandIn.Phone, p.address));
+            Assert.Equal(new[] { 1, 0, 0 }, profiles.Select(p => p.reserved));
+            s.Sdk.iBTProfileReleaseProfile(StandIn.Phone, EiBtProfileType.HFP_AUDIO_GATEWAY_PRFTYPE);
+            Assert.Equal(0, s.Sdk.iBTProfileGetDeviceProfileList(StandIn.Phone)[0].reserved);
             Assert.Empty(s.Sdk.iBTProfileGetDeviceProfileList(0x42));
             Assert.Equal(EiBtSdkError.IBT_SDK_ERR_UNKNOWN_DEV, s.Sdk.LastError);
         }
