@@ -93,8 +93,8 @@ namespace iBTProfile
                 }
 
                 // The substring keeps the last backslash, so "C:\src\A.cs" gives "\A.cs". A path
-                // with no backslash gives index -1 and so the whole path.
-                traceMessage = traceMessage + "(" + FilePath.Substring(FilePath.LastIndexOf('\\')) + "@" + LineNumber + ")";
+                // with no backslash is kept whole.
+                traceMessage = traceMessage + "(" + FilePath.Substring(Math.Max(FilePath.LastIndexOf('\\'), 0)) + "@" + LineNumber + ")";
 
                 Trace.WriteLine(traceMessage,Category);
             }

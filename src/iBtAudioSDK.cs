@@ -82,8 +82,8 @@ namespace iBTProfile
 
         static iBtAudioSdk()
         {         
-#if (DEBUG || DEBUG_SLOW)
             DebugTrace = new iBTAudioTrace();
+#if (DEBUG || DEBUG_SLOW)
             DebugTrace.Entry(TRACE_SDK);
 #endif
             Strings = new Dictionary<EiBtAudioSdkCommands, string>();
@@ -185,8 +185,11 @@ namespace iBTProfile
             {
                 o = new SdkCommandInit(funcCallback); ;
                 o.SendCommand();
-                m_init = o;
-                answer= m_init.LastError;
+                answer= o.LastError;
+                if (answer == EiBtSdkError.IBT_SDK_ERR_NONE)
+                {
+                    m_init = o;
+                }
             }
 #if (DEBUG||DEBUG_SLOW)
             DebugTrace.Exit("Result=" + answer);
