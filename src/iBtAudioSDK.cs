@@ -234,14 +234,14 @@ namespace iBTProfile
             DebugTrace.Entry(TRACE_SDK);
 #endif
 
-            iBtAudioSdkCommand o = new SdKCommandProfileList(DeviceAddress);
+            iBtAudioSdkCommand o = new SdkCommandProfileList(DeviceAddress);
             o.SendCommand();
 
             LastError = o.LastError;
 #if (DEBUG||DEBUG_SLOW)
             DebugTrace.Exit("Result=" + LastError);
 #endif
-            return (o as SdKCommandProfileList).ProfileList;
+            return (o as SdkCommandProfileList).ProfileList;
         }
 
         public EiBtSdkError iBTProfileReleaseProfile(ulong DeviceAddress, EiBtProfileType ProfileType)
@@ -267,7 +267,7 @@ namespace iBTProfile
             DebugTrace.Entry(TRACE_SDK);
 #endif
 
-            iBtAudioSdkCommand o = new SdKCommandProfileReserve(DeviceAddress, ProfileType);
+            iBtAudioSdkCommand o = new SdkCommandProfileReserve(DeviceAddress, ProfileType);
             o.SendCommand();
 
             LastError = o.LastError;

@@ -415,7 +415,7 @@ namespace iBTProfile
     /// <summary>
     /// Command to reserve a profile
     /// </summary>
-    internal class SdKCommandProfileReserve : iBtAudioSdkCommand
+    internal class SdkCommandProfileReserve : iBtAudioSdkCommand
     {
         /// <summary>
         /// Device/BdAddr to reserve the profile on
@@ -425,7 +425,7 @@ namespace iBTProfile
         /// Profile to reserve
         /// </summary>
         private EiBtProfileType eProfileType;
-        public SdKCommandProfileReserve(ulong bdaddr, EiBtProfileType ePrf)
+        public SdkCommandProfileReserve(ulong bdaddr, EiBtProfileType ePrf)
         {
             DebugTrace.Entry(TRACE_SDK_CMD_ERR);
             this.bdaddr = bdaddr;
@@ -451,7 +451,7 @@ namespace iBTProfile
     /// <summary>
     /// Command to get the list of profiles for a particular device
     /// </summary>
-    internal class SdKCommandProfileList : iBtAudioSdkCommand
+    internal class SdkCommandProfileList : iBtAudioSdkCommand
     {
         /// <summary>
         /// Device/BdAddr to retrieve profile list from 
@@ -484,7 +484,7 @@ namespace iBTProfile
         /// <summary>
         /// Constructor to get list of profiles on a device
         /// </summary>
-        public SdKCommandProfileList(ulong bdAddr)
+        public SdkCommandProfileList(ulong bdAddr)
         {
             DebugTrace.Entry(TRACE_SDK_CMD_ERR);
             this.bdAddr = bdAddr;
