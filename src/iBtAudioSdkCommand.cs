@@ -369,7 +369,7 @@ namespace iBTProfile
         /// </summary>
         public override bool SendCommand()
         {
-            bool sdkCmdErr = false;
+            bool sdkCmdSucceeded = false;
             // The profile array is pinned so the native call sees a fixed address; the handle
             // stays in the tracking list until Dispose, so the array must not be unpinned while
             // the library may still read it.
@@ -385,10 +385,8 @@ namespace iBTProfile
             // array pointer and an element count.
             EiBtSdkError reType = iBtAudioSdkImports.iBTProfileGetDeviceList(0, ref prfList, out arrayPtr, out cnt);
 
-            // Here the result is true on success despite the variable name, so the parse runs only
-            // when the call succeeded.
-            sdkCmdErr = HandleResponse(reType);
-            if (sdkCmdErr)
+            sdkCmdSucceeded = HandleResponse(reType);
+            if (sdkCmdSucceeded)
             {
                 // Elements are read at fixed strides of the marshaled struct size, e.g. with a
                 // 40-byte struct element 2 starts at offset 80.
@@ -407,8 +405,8 @@ namespace iBTProfile
 
                 }
             }
-            DebugTrace.Exit("Result=" + sdkCmdErr.ToString() + ", Err=" + reType, TRACE_SDK_CMD_ERR);
-            return sdkCmdErr;
+            DebugTrace.Exit("Result=" + sdkCmdSucceeded.ToString() + ", Err=" + reType, TRACE_SDK_CMD_ERR);
+            return sdkCmdSucceeded;
         }
     }
 
@@ -497,15 +495,15 @@ namespace iBTProfile
         /// </summary>
         public override bool SendCommand()
         {
-            bool sdkCmdErr = false;
+            bool sdkCmdSucceeded = false;
             DebugTrace.Entry(TRACE_SDK_CMD_ERR);
             uint cnt;
             IntPtr arrayPtr;
             EiBtSdkError reType = iBtAudioSdkImports.iBTProfileGetDeviceProfileList(bdAddr, out arrayPtr, out cnt);
 
-            sdkCmdErr = HandleResponse(reType);
+            sdkCmdSucceeded = HandleResponse(reType);
             // True here means success, so profiles are read only from a valid array.
-            if (sdkCmdErr)
+            if (sdkCmdSucceeded)
             {
                 int iPrfSize = Marshal.SizeOf(typeof(iBTSdkPrfInstData));
                 m_profList = new List<iBTSdkPrfInstData>();
@@ -522,8 +520,8 @@ namespace iBTProfile
 
                 }
             }
-            DebugTrace.Exit("Result=" + sdkCmdErr.ToString() + ", Err=" + reType, TRACE_SDK_CMD_ERR);
-            return sdkCmdErr;
+            DebugTrace.Exit("Result=" + sdkCmdSucceeded.ToString() + ", Err=" + reType, TRACE_SDK_CMD_ERR);
+            return sdkCmdSucceeded;
         }
     }
 

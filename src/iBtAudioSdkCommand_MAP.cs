@@ -199,11 +199,11 @@ namespace iBTProfile
         /// <summary>
         /// Any command value is accepted here; one outside the switch below only fails when sent.
         /// </summary>
-        public SdkCommandMap(EiBtAudioSdkCommands simpleHfpCmd) : base()
+        public SdkCommandMap(EiBtAudioSdkCommands sdkMapCommand) : base()
         {
             iBtAudioSdk.DebugTrace.Entry(TRACE_SDK_CMD_ERR_MAP);
 
-            this.m_cmd = simpleHfpCmd;
+            this.m_cmd = sdkMapCommand;
 
             iBtAudioSdk.DebugTrace.Exit(String.Empty, TRACE_SDK_CMD_ERR_MAP);
         }
