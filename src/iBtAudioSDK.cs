@@ -183,7 +183,7 @@ namespace iBTProfile
 
             if (answer == EiBtSdkError.IBT_SDK_ERR_NONE)
             {
-                o = new SdkCommandInit(funcCallback); ;
+                o = new SdkCommandInit(funcCallback);
                 o.SendCommand();
                 answer= o.LastError;
                 if (answer == EiBtSdkError.IBT_SDK_ERR_NONE)
@@ -218,14 +218,14 @@ namespace iBTProfile
             DebugTrace.Entry(TRACE_SDK);
 #endif
 
-            iBtAudioSdkCommand o = new SdkCommandGetDeviceList(ProfileFilter);
+            SdkCommandGetDeviceList o = new SdkCommandGetDeviceList(ProfileFilter);
             o.SendCommand();
 
             LastError = o.LastError;
 #if (DEBUG||DEBUG_SLOW)
             DebugTrace.Exit("Result=" + LastError);
 #endif
-            return (o as SdkCommandGetDeviceList).DeviceList;
+            return o.DeviceList;
         }
 
         public System.Collections.Generic.List<iBTSdkPrfInstData> iBTProfileGetDeviceProfileList(ulong DeviceAddress)
@@ -234,14 +234,14 @@ namespace iBTProfile
             DebugTrace.Entry(TRACE_SDK);
 #endif
 
-            iBtAudioSdkCommand o = new SdkCommandProfileList(DeviceAddress);
+            SdkCommandProfileList o = new SdkCommandProfileList(DeviceAddress);
             o.SendCommand();
 
             LastError = o.LastError;
 #if (DEBUG||DEBUG_SLOW)
             DebugTrace.Exit("Result=" + LastError);
 #endif
-            return (o as SdkCommandProfileList).ProfileList;
+            return o.ProfileList;
         }
 
         public EiBtSdkError iBTProfileReleaseProfile(ulong DeviceAddress, EiBtProfileType ProfileType)
@@ -279,7 +279,6 @@ namespace iBTProfile
 
         public uint iBTProfileVersion(uint ClientVersion)
         {
-            uint version = API_VERSION;          
 #if (DEBUG || DEBUG_SLOW)
             DebugTrace.Entry(TRACE_SDK);
 #endif
@@ -288,7 +287,7 @@ namespace iBTProfile
 #if (DEBUG||DEBUG_SLOW)
             DebugTrace.Exit("Result=" + LastError);
 #endif
-            return version;
+            return API_VERSION;
         }
 
         public EiBtSdkError iBTProfileAddHfpSdpRecord(byte ChannelNumber, ushort SupportedFeatures)
@@ -568,14 +567,14 @@ namespace iBTProfile
 #endif
             if (API_VERSION > 1)
             {
-                iBtAudioSdkCommand o = new SdkCommandHfpQueryListCurrentCalls();
+                SdkCommandHfpQueryListCurrentCalls o = new SdkCommandHfpQueryListCurrentCalls();
                 o.SendCommand();
 
                 LastError = o.LastError;
 #if (DEBUG || DEBUG_SLOW)
                 DebugTrace.Exit("Result=" + LastError);
 #endif
-                return (o as SdkCommandHfpQueryListCurrentCalls).currentCallList;
+                return o.currentCallList;
             }
             else
             {
